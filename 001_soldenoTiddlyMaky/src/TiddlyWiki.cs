@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -87,17 +88,22 @@ namespace soldeno.TiddlyMaky
 
         public void Clear()
         {
-            throw new System.NotImplementedException();
+            // ToList takes the nodes first, since removing them changes the live child list.
+            foreach (var node in GetTiddlerNodes().ToList())
+            {
+                node.Remove();
+            }
         }
 
         public bool Contains(Tiddler item)
         {
-            throw new System.NotImplementedException();
+            return FindTiddlerNode(item.Title) != null;
         }
 
         public void CopyTo(Tiddler[] array, int arrayIndex)
         {
-            throw new System.NotImplementedException();
+            // Not this.ToList(): List's constructor copies an ICollection through CopyTo itself.
+            GetTiddlerNodes().Select(ToTiddler).ToList().CopyTo(array, arrayIndex);
         }
 
         public int Count
@@ -134,24 +140,53 @@ namespace soldeno.TiddlyMaky
             return null;
         }
 
+        /// <summary>
+        /// A wiki holds one entry a title, so the entry div is found by its title attribute.
+        /// </summary>
+        private HtmlNode FindTiddlerNode(string title)
+        {
+            return GetTiddlerNodes().FirstOrDefault(node => node.GetAttributeValue("title", null) == title);
+        }
+
+        /// <summary>
+        /// Reads back what Add writes into an entry div.
+        /// </summary>
+        private static Tiddler ToTiddler(HtmlNode node)
+        {
+            return new Tiddler
+            {
+                Title = node.GetAttributeValue("title", null),
+                Creator = node.GetAttributeValue("creator", null),
+                Modifier = node.GetAttributeValue("modifier", null),
+                Created = DateTime.ParseExact(node.GetAttributeValue("created", null), "yyyyMMddHHmm", CultureInfo.InvariantCulture),
+                ChangeCount = node.GetAttributeValue("changecount", 1),
+                UnescapedContent = node.SelectSingleNode("pre").InnerHtml.ToUnescapedXmlString()
+            };
+        }
+
         public bool IsReadOnly
         {
-            get { throw new System.NotImplementedException(); }
+            get { return false; }
         }
 
         public bool Remove(Tiddler item)
         {
-            throw new System.NotImplementedException();
+            var node = FindTiddlerNode(item.Title);
+
+            if (node == null) return false;
+
+            node.Remove();
+            return true;
         }
 
         public IEnumerator<Tiddler> GetEnumerator()
         {
-            throw new System.NotImplementedException();
+            return GetTiddlerNodes().Select(ToTiddler).GetEnumerator();
         }
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
-            throw new System.NotImplementedException();
+            return GetEnumerator();
         }
 
     }
