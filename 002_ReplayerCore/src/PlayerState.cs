@@ -115,9 +115,8 @@ namespace Replayer.Core
         internal void Stop()
         {
             _state = State.Paused;
-            // Reassigning the unchanged value still raises "Position", since the setter notifies
-            // on every assignment.
-            Position = _position;
+            // Stopping goes back to the start, unlike a pause.
+            Position = TimeSpan.Zero;
         }
     }
 }
