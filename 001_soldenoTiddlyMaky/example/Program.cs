@@ -26,7 +26,8 @@ namespace soldeno.TiddlyMaky.Example
                     UnescapedContent = args[2],
                     Creator = Environment.UserName,
                     Modifier = Environment.UserName,
-                    Created = DateTime.Now
+                    Created = DateTime.Now,
+                    Modified = DateTime.Now
                 });
                 wiki.Save();
             }

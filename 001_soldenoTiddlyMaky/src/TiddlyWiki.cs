@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using HtmlAgilityPack;
 
 namespace soldeno.TiddlyMaky
@@ -51,9 +52,10 @@ namespace soldeno.TiddlyMaky
 
         private void CreateNewEmptyTiddlyWiki()
         {
-            var stream = Resourcing.GetEmbeddedFile(Assembly.GetExecutingAssembly().GetName().Name, "empty.html");
-
-            Doc.Load(stream);
+            using (var stream = Resourcing.GetEmbeddedFile(Assembly.GetExecutingAssembly().GetName().Name, "empty.html"))
+            {
+                Doc.Load(stream);
+            }
             Doc.Save(Filename);
         }
 
@@ -69,7 +71,10 @@ namespace soldeno.TiddlyMaky
             divNode.SetAttributeValue("modifier", tiddler.Modifier);
             // Twelve digits give minute precision, so seconds are dropped.
             divNode.SetAttributeValue("created", tiddler.Created.ToString("yyyyMMddHHmm"));
+            divNode.SetAttributeValue("modified", tiddler.Modified.ToString("yyyyMMddHHmm"));
             divNode.SetAttributeValue("changecount", tiddler.ChangeCount.ToString());
+            // Tags are separated by spaces; a tag that holds a space is bracketed as [[two words]].
+            divNode.SetAttributeValue("tags", String.Join(" ", tiddler.Tags.Select(tag => tag.Contains(" ") ? "[[" + tag + "]]" : tag)));
 
             var preNode = Doc.CreateElement("pre");
 
@@ -123,7 +128,8 @@ namespace soldeno.TiddlyMaky
                 return from node in tiddlerNodes where node.NodeType == HtmlNodeType.Element select node;
             }
 
-            return null;
+            // A page without a storeArea div holds no entries.
+            return Enumerable.Empty<HtmlNode>();
         }
 
         private HtmlNodeCollection GetStoreAreaNodes()
@@ -159,7 +165,11 @@ namespace soldeno.TiddlyMaky
                 Creator = node.GetAttributeValue("creator", null),
                 Modifier = node.GetAttributeValue("modifier", null),
                 Created = DateTime.ParseExact(node.GetAttributeValue("created", null), "yyyyMMddHHmm", CultureInfo.InvariantCulture),
+                // An entry that was never modified may carry no modified attribute; it counts as created.
+                Modified = DateTime.ParseExact(node.GetAttributeValue("modified", node.GetAttributeValue("created", null)), "yyyyMMddHHmm", CultureInfo.InvariantCulture),
                 ChangeCount = node.GetAttributeValue("changecount", 1),
+                Tags = Regex.Matches(node.GetAttributeValue("tags", ""), @"\[\[(.*?)\]\]|(\S+)").Cast<Match>()
+                    .Select(match => match.Groups[1].Success ? match.Groups[1].Value : match.Groups[2].Value).ToList(),
                 UnescapedContent = node.SelectSingleNode("pre").InnerHtml.ToUnescapedXmlString()
             };
         }

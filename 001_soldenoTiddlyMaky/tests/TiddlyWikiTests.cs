@@ -32,6 +32,8 @@ namespace soldeno.TiddlyMaky.Tests
                 Creator = "ann",
                 Modifier = "bob",
                 Created = new DateTime(2026, 3, 4, 5, 6, 7),
+                Modified = new DateTime(2026, 3, 5, 8, 9, 0),
+                Tags = { "news", "two words" },
                 UnescapedContent = content
             };
         }
@@ -54,7 +56,7 @@ namespace soldeno.TiddlyMaky.Tests
             wiki.Save();
 
             var html = File.ReadAllText(wiki.Filename);
-            Assert.Contains("<div title=\"First\" creator=\"ann\" modifier=\"bob\" created=\"202603040506\" changecount=\"1\">"
+            Assert.Contains("<div title=\"First\" creator=\"ann\" modifier=\"bob\" created=\"202603040506\" modified=\"202603050809\" changecount=\"1\" tags=\"news [[two words]]\">"
                 + "<pre>a &lt; b &amp; &quot;c&quot;</pre></div>", html);
             Assert.Equal(1, new TiddlyWiki(wiki.Filename).Count);
         }
@@ -89,6 +91,8 @@ namespace soldeno.TiddlyMaky.Tests
             Assert.Equal("bob", entries[0].Modifier);
             Assert.Equal(new DateTime(2026, 3, 4, 5, 6, 0), entries[0].Created);
             Assert.Equal(1, entries[0].ChangeCount);
+            Assert.Equal(new DateTime(2026, 3, 5, 8, 9, 0), entries[0].Modified);
+            Assert.Equal(new[] { "news", "two words" }, entries[0].Tags);
         }
 
         [Fact]

@@ -65,39 +65,41 @@ namespace Replayer.Core.Compilation
 
             // FileMode.Create overwrites any earlier zip of the same name; the zip takes the base
             // name of FileName, so "songs.xml" in "C:\out" becomes "C:\out\songs.zip".
-            FileStream fsout = new FileStream(OutputDir + "\\" + System.IO.Path.GetFileNameWithoutExtension(FileName) + ".zip", FileMode.Create);
-            ZipOutputStream zipout = new ZipOutputStream(fsout);
-            // Level 6 trades speed against size on SharpZipLib's 0 to 9 scale.
-            zipout.SetLevel(6);
-
-            ZipEntry entry = null;
-            Byte[] buffer = new Byte[4097];
-            Int32 bytesRead = 0;
-            FileStream dest = null;
-            foreach (string file in InputFiles) 
+            // The using blocks close the zip and the files even when a file is missing or a read
+            // throws.
+            using (FileStream fsout = new FileStream(OutputDir + "\\" + System.IO.Path.GetFileNameWithoutExtension(FileName) + ".zip", FileMode.Create))
+            using (ZipOutputStream zipout = new ZipOutputStream(fsout))
             {
-                // Only the file name is stored, so two inputs with the same name in different
-                // folders give duplicate entries.
-                entry = new ZipEntry(Path.GetFileName(file));
-                entry.DateTime = DateTime.Now;
-                zipout.PutNextEntry(entry);
+                // Level 6 trades speed against size on SharpZipLib's 0 to 9 scale.
+                zipout.SetLevel(6);
 
-                dest = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read);
-                // The loop ends on the first zero-byte read; that final Write of zero bytes adds
-                // nothing.
-                do
+                ZipEntry entry = null;
+                Byte[] buffer = new Byte[4097];
+                Int32 bytesRead = 0;
+                FileStream dest = null;
+                foreach (string file in InputFiles) 
                 {
-                    bytesRead = dest.Read(buffer, 0, buffer.Length);
-                    zipout.Write(buffer, 0, bytesRead);
+                    // Only the file name is stored, so two inputs with the same name in different
+                    // folders give duplicate entries.
+                    entry = new ZipEntry(Path.GetFileName(file));
+                    entry.DateTime = DateTime.Now;
+                    zipout.PutNextEntry(entry);
 
-                } while (bytesRead > 0);
+                    using (dest = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    {
+                        // The loop ends on the first zero-byte read; that final Write of zero bytes
+                        // adds nothing.
+                        do
+                        {
+                            bytesRead = dest.Read(buffer, 0, buffer.Length);
+                            zipout.Write(buffer, 0, bytesRead);
 
-                dest.Close();
+                        } while (bytesRead > 0);
+                    }
+                }
+                // Finish writes the zip central directory; without it the archive cannot be read.
+                zipout.Finish();
             }
-            // Finish writes the zip central directory; without it the archive cannot be read.
-            zipout.Finish();
-            zipout.Close();
-            fsout.Close();
         }
         /// <summary>
         /// Stores the compilation into its file.
