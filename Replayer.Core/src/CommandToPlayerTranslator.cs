@@ -81,7 +81,7 @@ namespace Replayer.Core
                         }
                     break;
                 case InputCommand.SeekBackward:
-                    // Seeks move by 0.5 in whatever unit PlayerState uses.
+                    // Seeks move by half a second.
                     Model.Instance.PlayerState.SeekBackward(0.5);
                     break;
                 case InputCommand.SeekForward:

@@ -98,14 +98,14 @@ namespace Replayer.Core
 
         public void SeekForward(double interval)
         {
-            // Interval is in seconds, and a TimeSpan tick is 100 ns, so 1e7 ticks make a second:
-            // 2.5 becomes 25,000,000 ticks. Anything finer than a tick is cut off.
-            Position = Position.Add(new TimeSpan((long)(interval * 1e7)));
+            // Interval is in seconds: 2.5 becomes 25,000,000 ticks. Anything finer than a tick is
+            // cut off.
+            Position = Position.Add(new TimeSpan((long)(interval * TimeSpan.TicksPerSecond)));
         }
 
         public void SeekBackward(double interval)
         {
-            Position = Position.Subtract(new TimeSpan((long)(interval * 1e7)));
+            Position = Position.Subtract(new TimeSpan((long)(interval * TimeSpan.TicksPerSecond)));
         }
 
         /// <summary>
