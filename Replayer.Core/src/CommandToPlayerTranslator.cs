@@ -72,7 +72,7 @@ namespace Replayer.Core
                 case InputCommand.SkipBackward:
                     List<CuePoint> cuesBwd = Model.Instance.Compilation.Tracks.SelectMany(a => a.CuePoints).ToList();
                     
-                    for (int i = 0; i < cuesBwd.Count(); i++)
+                    for (int i = 0; i < cuesBwd.Count; i++)
                         if (cuesBwd[i].Equals(Model.Instance.SelectedCue))
                         {
                             // At the first cue the selection stays put rather than wrapping.

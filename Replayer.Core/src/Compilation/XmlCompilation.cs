@@ -35,7 +35,7 @@ namespace Replayer.Core.Compilation
         public string Find(TrackInfo trackInfo)
         {
             // MediaPath is the only search root handed to TrackFinder.
-            List<string> list = new List<string>(new string[] { MediaPath });
+            List<string> list = new List<string> { MediaPath };
 
             string file = TrackFinder.Find(trackInfo.LocalPath, list);
             // When the finder's result is not an existing file, subscribers to FileMissing get one
@@ -73,19 +73,17 @@ namespace Replayer.Core.Compilation
                 // Level 6 trades speed against size on SharpZipLib's 0 to 9 scale.
                 zipout.SetLevel(6);
 
-                ZipEntry entry = null;
                 Byte[] buffer = new Byte[4097];
                 Int32 bytesRead = 0;
-                FileStream dest = null;
                 foreach (string file in InputFiles) 
                 {
                     // Only the file name is stored, so two inputs with the same name in different
                     // folders give duplicate entries.
-                    entry = new ZipEntry(Path.GetFileName(file));
+                    ZipEntry entry = new ZipEntry(Path.GetFileName(file));
                     entry.DateTime = DateTime.Now;
                     zipout.PutNextEntry(entry);
 
-                    using (dest = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    using (FileStream dest = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
                     {
                         // The loop ends on the first zero-byte read; that final Write of zero bytes
                         // adds nothing.
