@@ -39,8 +39,8 @@ namespace Replayer.Core.Compilation
 
             string file = TrackFinder.Find(trackInfo.LocalPath, list);
             // When the finder's result is not an existing file, subscribers to FileMissing get one
-            // chance to supply a path; without a handler the track name comes back unchanged and
-            // is checked as a path.
+            // chance to supply a path; without a handler the answer is null and the file counts
+            // as missing.
             if (!File.Exists(file))
             {
                 file = this.OnFileMissing(trackInfo.Name);
