@@ -119,13 +119,13 @@ namespace soldeno.TiddlyMaky
 
         private IEnumerable<HtmlNode> GetTiddlerNodes()
         {
-            var tiddlerNodes = GetStoreAreaNodes();
+            var storeAreaNodes = GetStoreAreaNodes();
 
-            if (tiddlerNodes != null)
+            if (storeAreaNodes != null)
             {
                 // The query is deferred, so it reflects the current children each time it is
                 // enumerated.
-                return from node in tiddlerNodes where node.NodeType == HtmlNodeType.Element select node;
+                return from node in storeAreaNodes where node.NodeType == HtmlNodeType.Element select node;
             }
 
             // A page without a storeArea div holds no entries.
